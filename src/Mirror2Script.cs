@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Mirror2Script : MonoBehaviour
+{
+	//declare variables
+	GameObject ball;
+	Rigidbody2D b;
+	float speed;
+
+	//flags to prevent constant hitting
+	public bool flag = true;
+
+	void Awake()
+	{
+		//find the ball and its speed
+		ball = GameObject.FindGameObjectWithTag("Player");
+		b = ball.GetComponent<Rigidbody2D>();
+		speed = PlayerPrefs.GetFloat("BallSpeed", 3);
+	}
+
+	IEnumerator WaitonArrive() //timer to prevent constant hitting
+	{
+		yield return new WaitForSeconds(0.01f);
+			flag = true;
+		StopCoroutine("WaitonArrive");
+	}
+
+	/// <summary>
+	/// Turns opposite to Mirror1Script: right becomes down and down becomes right, at the speed
+	/// read once in Awake.
+	/// </summary>
+	void OnTriggerEnter2D(Collider2D collision)
+	{
+		if (flag == true)
+		{
+			FindObjectOfType<AudioManager>().Play("MirrorReflect");
+			// Cleared first so repeat triggers are ignored until WaitonArrive restores it after
+			// 0.01 seconds.
+			flag = false;
+			StartCoroutine(WaitonArrive());
+			//check balls X and Y movements to decide the new direction
+			if (b.velocity.x < 0) //moving left
+				ball.SendMessage("GainSpeed", new Vector2(0, speed));
+			else if (b.velocity.x > 0) //moving right
+				ball.SendMessage("GainSpeed", new Vector2(0, -1 * speed));
+			else if (b.velocity.y < 0) //moving down
+				ball.SendMessage("GainSpeed", new Vector2(1 * speed, 0));
+			else if (b.velocity.y > 0) //moving up
+				ball.SendMessage("GainSpeed", new Vector2(-1 * speed, 0));
+		}
+	}
+}
