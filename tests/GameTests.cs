@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class GameTests
 {
@@ -70,6 +71,7 @@ public class GameTests
     public void MenuVolumeIsSavedAndRestoredOnTheSlider()
     {
         Has(Play(Map, "press SetVolume -40"), "GameVolume=-40", "volume=0.5");
+        Assert.True(Object.FindObjectOfType<AudioManager>().am.GetFloat("Volume", out var mixed) && mixed == -40);
         Has(Then("press OnClickPlay", "press BackButton"), "scene=Menu", "slider=-40");
     }
 
