@@ -44,6 +44,7 @@ public class GameHost
     public string Run(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var frames = 1.0;
         switch (words[0]) {
             case "click":
                 Engine.Click(new Vector3(float.Parse(words[1], Invariant), float.Parse(words[2], Invariant)));
@@ -61,14 +62,14 @@ public class GameHost
                 named[words[1]].SetActive(words[0] == "show");
                 break;
             case "wait":
-                for (var frame = 0; frame < Math.Round(float.Parse(words[1], Invariant) / Engine.FrameTime); frame++) {
-                    Engine.RunFrame();
-                }
-                return Engine.quit ? "quit" : State();
+                frames = Math.Round(float.Parse(words[1], Invariant) / Engine.FrameTime);
+                break;
             default:
                 return "unknown command: " + words[0];
         }
-        Engine.RunFrame();
+        for (var frame = 0; frame < frames; frame++) {
+            Engine.RunFrame();
+        }
         return Engine.quit ? "quit" : State();
     }
 

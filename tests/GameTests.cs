@@ -51,6 +51,16 @@ public class GameTests
 
     static string Word(string state, string name) => state.Split(' ').First(word => word.StartsWith(name + "="));
 
+    /// <summary>
+    /// Ends the loaded level as the exit does, after that many moves, and returns the stars given.
+    /// </summary>
+    static int Finish(int moves)
+    {
+        GameManager.instance.moves = moves;
+        GameObject.FindGameObjectWithTag("LevelManager").SendMessage("LevelDone");
+        return GameManager.instance.starsGained;
+    }
+
     int Heard(string sound) => console.ToString().Split('\n').Count(line => line.Trim() == "[sound] " + sound);
 
     [Fact]
@@ -211,9 +221,7 @@ public class GameTests
             Play(Map, "press OnClickPlay", "press Select Level" + level);
             int most3 = bounds[level - 1, 0], most2 = bounds[level - 1, 1];
             foreach (var (moves, stars) in new[] { (most3, 3), (most3 + 1, 2), (most2, 2), (most2 + 1, 1) }) {
-                GameManager.instance.moves = moves;
-                GameObject.FindGameObjectWithTag("LevelManager").SendMessage("LevelDone");
-                Assert.Equal(stars, GameManager.instance.starsGained);
+                Assert.Equal(stars, Finish(moves));
             }
             Assert.Equal(level + 1, PlayerPrefs.GetInt("LevelProgress"));
         }
@@ -227,9 +235,7 @@ public class GameTests
             PlayerPrefs.SetInt("LevelProgress", 11);
             PlayerPrefs.SetInt("starsOfLevel" + level, 3);
             Then("press Select Level" + level);
-            GameManager.instance.moves = 100;
-            GameObject.FindGameObjectWithTag("LevelManager").SendMessage("LevelDone");
-            Assert.Equal(1, GameManager.instance.starsGained);
+            Assert.Equal(1, Finish(100));
             Assert.Equal(11, PlayerPrefs.GetInt("LevelProgress"));
             Assert.Equal(3, PlayerPrefs.GetInt("starsOfLevel" + level));
         }
