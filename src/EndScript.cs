@@ -13,8 +13,8 @@ public class EndScript : MonoBehaviour
     }
 
     /// <summary>
-    /// GameManager sends this every frame once no gems are left, so it must stay cheap and safe to
-    /// repeat.
+    /// GameManager sends this every frame once no gems are left until the level ends, so it must
+    /// stay cheap and safe to repeat.
     /// </summary>
     void CanExit() {
         canExit = true;

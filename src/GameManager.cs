@@ -168,8 +168,9 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        // Checked every frame, so CanExit is sent again on each frame while the count is zero.
-        if (gemsLeft == 0 && isLevel)
+        // Checked every frame, so CanExit is sent again on each frame while the count is zero,
+        // until the level has ended.
+        if (gemsLeft == 0 && isLevel && !levelEnded)
         {
             end.SendMessage("CanExit");
         }
