@@ -139,7 +139,10 @@ public class GameHost
 
     static string Round(float value) => (Math.Round(value, 1) + 0.0).ToString("0.0", Invariant);
 
-    static string Colour(Color c) => string.Format(Invariant, "({0},{1},{2})", c.r, c.g, c.b);
+    /// <summary>
+    /// A colour as the screen shows it: each component clamped to 0–1, then given in 0–255.
+    /// </summary>
+    static string Colour(Color c) => "(" + string.Join(",", new[] { c.r, c.g, c.b }.Select(v => Math.Round(Math.Clamp(v, 0f, 1f) * 255))) + ")";
 
     void BuildMenu()
     {

@@ -22,11 +22,11 @@ public class MenuScript : MonoBehaviour
 
        // An exact float comparison against 2.5 decides which speed label is highlighted.
        if(PlayerPrefs.GetFloat("BallSpeed", 2.5f) == 2.5f) {
-           slow.color = new Color(255,157,0);
-           fast.color = new Color(70,248,255);
+           slow.color = new Color(255/255f,157/255f,0);
+           fast.color = new Color(70/255f,248/255f,255/255f);
        } else {
-           fast.color = new Color(255,157,0);
-           slow.color = new Color(70,248,255);
+           fast.color = new Color(255/255f,157/255f,0);
+           slow.color = new Color(70/255f,248/255f,255/255f);
        }
 
        // With no saved value the volume is 0, and the same value drives both the mixer and the
@@ -65,14 +65,14 @@ public class MenuScript : MonoBehaviour
     /// </summary>
     public void SpeedLow() {
         PlayerPrefs.SetFloat("BallSpeed", 2.5f);
-        slow.color = new Color(255,157,0);
-        fast.color = new Color(70,248,255);
+        slow.color = new Color(255/255f,157/255f,0);
+        fast.color = new Color(70/255f,248/255f,255/255f);
     }
     
     public void SpeedFast() {
         PlayerPrefs.SetFloat("BallSpeed", 5);
-        fast.color = new Color(255,157,0);
-        slow.color = new Color(70,248,255);
+        fast.color = new Color(255/255f,157/255f,0);
+        slow.color = new Color(70/255f,248/255f,255/255f);
     }
     
     public void SetVolume(float volume)
