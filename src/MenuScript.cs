@@ -17,8 +17,8 @@ public class MenuScript : MonoBehaviour
     
     void Start() {
        ball = GameObject.FindGameObjectWithTag("Player");
-       // The menu ball moves right at the saved speed, or 5 if none is saved.
-       ball.SendMessage("GainSpeed",new Vector2(PlayerPrefs.GetFloat("BallSpeed", 5f), 0));
+       // The menu ball moves right at the saved speed, or 2.5 if none is saved.
+       ball.SendMessage("GainSpeed",new Vector2(PlayerPrefs.GetFloat("BallSpeed", 2.5f), 0));
 
        // An exact float comparison against 2.5 decides which speed label is highlighted.
        if(PlayerPrefs.GetFloat("BallSpeed", 2.5f) == 2.5f) {
