@@ -116,7 +116,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator WaitAfterEnd () {
         yield return new WaitForSeconds(3f);
-        this.stars.GetComponent<Image>().sprite = earnedStars;
+        stars.sprite = earnedStars;
         btnContinue.SetActive(true);
         Debug.Log(btnContinue.activeInHierarchy);
         StopCoroutine("WaitAfterEnd");
