@@ -6,7 +6,7 @@ public class Mirror2Script : MonoBehaviour
 {
 	//declare variables
 	GameObject ball;
-	Rigidbody2D b;
+	Rigidbody2D rb;
 	float speed;
 
 	//flags to prevent constant hitting
@@ -16,7 +16,7 @@ public class Mirror2Script : MonoBehaviour
 	{
 		//find the ball and its speed
 		ball = GameObject.FindGameObjectWithTag("Player");
-		b = ball.GetComponent<Rigidbody2D>();
+		rb = ball.GetComponent<Rigidbody2D>();
 		speed = PlayerPrefs.GetFloat("BallSpeed", 3);
 	}
 
@@ -41,13 +41,13 @@ public class Mirror2Script : MonoBehaviour
 			flag = false;
 			StartCoroutine(WaitonArrive());
 			//check balls X and Y movements to decide the new direction
-			if (b.velocity.x < 0) //moving left
+			if (rb.velocity.x < 0) //moving left
 				ball.SendMessage("GainSpeed", new Vector2(0, speed));
-			else if (b.velocity.x > 0) //moving right
+			else if (rb.velocity.x > 0) //moving right
 				ball.SendMessage("GainSpeed", new Vector2(0, -1 * speed));
-			else if (b.velocity.y < 0) //moving down
+			else if (rb.velocity.y < 0) //moving down
 				ball.SendMessage("GainSpeed", new Vector2(1 * speed, 0));
-			else if (b.velocity.y > 0) //moving up
+			else if (rb.velocity.y > 0) //moving up
 				ball.SendMessage("GainSpeed", new Vector2(-1 * speed, 0));
 		}
 	}
